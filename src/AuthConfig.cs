@@ -1,0 +1,9 @@
+namespace eStore
+{
+    internal static class AuthConfig
+    {
+        public static void RegisterOpenAuth()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace eStore
+{
+    public partial class EditProducts
+    {
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource2;
+    }
+}

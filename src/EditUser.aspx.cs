@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+
+namespace eStore
+{
+    public partial class EditUser : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+                if (Convert.ToString(Session["currentusername"]).ToString().Trim() != "admin")
+                    Response.Redirect("defaultuser.aspx");
+        }
+    }
+}

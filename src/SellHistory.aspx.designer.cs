@@ -1,0 +1,8 @@
+namespace eStore
+{
+    public partial class SellHistory
+    {
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+    }
+}
