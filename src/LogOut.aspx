@@ -1,0 +1,5 @@
+<%@ Page Language="C#" Inherits="eStore.LogOut" %>
+<!DOCTYPE html>
+<html>
+<body><form id="form1" runat="server"></form></body>
+</html>
