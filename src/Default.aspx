@@ -1,0 +1,1 @@
+EditProducts.aspx
