@@ -21,7 +21,7 @@ dotnet stubs/TdsServer/bin/TdsServer.dll 14330 "Host=$T;Port=5433;Username=postg
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:$R/src /socket=tcp:127.0.0.1:9001 >$T/mono.log 2>&1 &
 sed "s#ROOT#$R#g; s#TMP#$T#g" nginx.conf >$T/nginx.conf
 nginx -c $T/nginx.conf &
-until curl -sf -o /dev/null http://127.0.0.1:8080/login.aspx; do sleep 1; done
+curl -sf -o /dev/null --retry 90 --retry-connrefused --retry-delay 1 http://127.0.0.1:8080/login.aspx
 if [ "${1:-}" = test ]; then
   dotnet test tests/eStore.Tests -nologo
 else
