@@ -173,7 +173,7 @@ class Session(TcpClient client, string pg)
                 o.Write([0, 0]);
                 o.Write(1);
             });
-            Done(done == 0xFD ? done : (byte)0xFE, 2, 0, 0);
+            Done(done, 2, 0, 0);
         }
     }
 
