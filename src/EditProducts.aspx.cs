@@ -11,9 +11,8 @@ namespace eStore
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsPostBack)
-                if (Convert.ToString(Session["currentusername"]).ToString().Trim() != "admin")
-                    Response.Redirect("defaultuser.aspx");
+            if (Convert.ToString(Session["currentusername"]).ToString().Trim() != "admin")
+                Response.Redirect("defaultuser.aspx");
         }
         protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
         {
@@ -42,8 +41,14 @@ namespace eStore
                 cmd.Parameters.AddWithValue("@price", txtPrice.Text);
                 cmd.Parameters.AddWithValue("@productid", Label1.Text);
                 con.create_connection();
-                cmd.ExecuteNonQuery();
-                con.close_connection();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    con.close_connection();
+                }
             }
         }
     }

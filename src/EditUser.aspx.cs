@@ -10,9 +10,8 @@ namespace eStore
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsPostBack)
-                if (Convert.ToString(Session["currentusername"]).ToString().Trim() != "admin")
-                    Response.Redirect("defaultuser.aspx");
+            if (Convert.ToString(Session["currentusername"]).ToString().Trim() != "admin")
+                Response.Redirect("defaultuser.aspx");
         }
     }
 }

@@ -37,8 +37,14 @@ namespace eStore
                 cmd.Parameters.AddWithValue("@price", txtPrice.Text);
                 cmd.Parameters.AddWithValue("@productid", Label1.Text);
                 con.create_connection();
-                cmd.ExecuteNonQuery();
-                con.close_connection();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    con.close_connection();
+                }
             }
         }
 

@@ -17,6 +17,15 @@ public class AdminPagesTests
             await user.Get(page);
             Assert.Equal("/defaultuser.aspx", user.Url.AbsolutePath);
         }
+        // The admin's own edit form, posted back by another user, saves nothing.
+        var admin = await Admin();
+        await admin.Get("EditProducts.aspx");
+        await admin.Click("Edit", "Chess set");
+        (user.Page, user.Url) = (admin.Page, admin.Url);
+        await user.Click("Update", null, (user.Names("txtProductName")[0], "Draughts set"));
+        Assert.Equal("/defaultuser.aspx", user.Url.AbsolutePath);
+        await admin.Get("EditProducts.aspx");
+        Assert.Contains("Chess set", admin.Text);
     }
 
     [Fact]

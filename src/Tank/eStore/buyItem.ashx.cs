@@ -21,9 +21,8 @@ namespace Tank.eStore
             string count = HttpUtility.UrlDecode(context.Request["count"]);
             if (!String.IsNullOrEmpty(eStoreId) && !string.IsNullOrEmpty(count))
             {
-                int idStore = Convert.ToInt32(eStoreId);
-                int itemCount = Convert.ToInt32(count);
-                if (itemCount <= 0)
+                int idStore, itemCount;
+                if (!int.TryParse(eStoreId, out idStore) || !int.TryParse(count, out itemCount) || itemCount <= 0)
                 {
                     context.Response.Write("Dữ liệu server bị lổi");
                     return;
