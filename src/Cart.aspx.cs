@@ -51,7 +51,7 @@ namespace eStore
                 SqlCommand priceCmd = new SqlCommand("SELECT Price FROM Product WHERE (ProductID = @productid)", con.cnn_main);
                 priceCmd.Parameters.Add("@productid", SqlDbType.Int).Value = productId;
                 object price = priceCmd.ExecuteScalar();
-                cmd.Parameters["@price"].Value = price ?? (object)GridView1.Rows[rowIndex].Cells[8].Text;
+                cmd.Parameters["@price"].Value = price ?? GridView1.Rows[rowIndex].Cells[8].Text;
 
                 cmd.ExecuteNonQuery();
                 

@@ -10,7 +10,7 @@ namespace eStore
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (Convert.ToString(Session["currentusername"]).ToString().Trim() != "admin")
+            if (Convert.ToString(Session["currentusername"]).Trim() != "admin")
                 Response.Redirect("defaultuser.aspx");
         }
     }

@@ -17,9 +17,9 @@ namespace eStore
         protected void Button1_Click(object sender, EventArgs e)
         { 
             Session["currentusername"] = getUserPer(UserTextBox.Text.Trim(), PassTextBox.Text.Trim());
-            if (Convert.ToString(Session["currentusername"]).ToString() != "")
+            if (Convert.ToString(Session["currentusername"]) != "")
             {
-                if (Convert.ToString(Session["currentusername"]).ToString().Trim() == "admin")
+                if (Convert.ToString(Session["currentusername"]).Trim() == "admin")
                     System.Web.Security.FormsAuthentication.RedirectFromLoginPage(UserTextBox.Text, false);
                 
 

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Configuration;
-using Tank.eStore;
 
 namespace Tank.eStore
 {
@@ -145,7 +144,7 @@ namespace Tank.eStore
                 id = estore.StoreID;
             }
             price = estore.PriceValue;
-            string idName = tab.ToString();
+            string idName = tab;
             idName += id.ToString();
             string alterText = id.ToString();
             string tabSlide = "<li><table width=\"210\"  border=\"0\" cellspacing=\"0\" cellpadding=\"0\">";
